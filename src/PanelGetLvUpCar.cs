@@ -52,6 +52,8 @@ namespace ixreVel
 
         private void __BackHome()
         {
+            ToolsManager.Instance.PlayAudio(0);
+            UIManager.Instance.HidePanel<PanelGetLvUpCar>();
         }
 
         private void __UP()
@@ -69,6 +71,12 @@ namespace ixreVel
             //广告关闭回调方法
             lygame.OnAdClosedCallback onAdClosed = (isReward) =>
             {
+                if (isReward)
+                {
+                    _GameData.currentCanBuyCarLv = carlv + 1;
+                    Singleton<DataManager>.Instance.SaveByJson();
+                    UIManager.Instance.HidePanel<PanelGetLvUpCar>();
+                }
             };
             lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[2], OpenSucces, onAdClosed);
         }

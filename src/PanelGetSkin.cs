@@ -277,7 +277,7 @@ namespace ixreVel
             RectTransform panel = m_myTran.Find("AdPage").GetComponent<RectTransform>();
             // Both components reduce to the screen size in pixels.
             Vector2 realScreenSize = new Vector2(1080 * Screen.width / 1080f, 1080 * Screen.height / 1080f);
-            if ((Screen.height / Screen.width) < 1.77f)
+            if ((float)Screen.height / Screen.width < 1.77f)
             {
                 percentWidth = (int)(panel.sizeDelta.x * (Screen.width / 1080f) / Screen.width * 0.9f * 1000);
                 percentHeight = (int)(panel.sizeDelta.y * (Screen.height / 2248f) / Screen.height * 1000);
