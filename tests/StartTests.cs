@@ -10,13 +10,19 @@ namespace ixreVel.Tests
     /// <summary>
     /// Jobs from the start: the example runs a script of player commands on a fresh save folder.
     /// </summary>
-    public class StartTests
+    public class StartTests : IDisposable
     {
         const string Crews = "click btnAddPeople\nclick btnAddPeople\nclick btnAddPeople\nclick btnAddPeople\nclick btnAddPeople\n";
         /// <summary>Sixty more people than any crowd can gather, then a whole round: the player wins.</summary>
         const string Win = Crews + Crews + "click btnStart\nwait 61\n";
 
         readonly string m_dir = Path.Combine(Path.GetTempPath(), "ixreVel-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(m_dir))
+                Directory.Delete(m_dir, true);
+        }
 
         string Play(string script, string save = null)
         {
@@ -90,10 +96,11 @@ namespace ixreVel.Tests
         [Fact]
         public void SkinScreenEquipsOwnedSkinsOnly()
         {
-            string output = Play("click btnSkin\nclick skin2\nclick skin3\n");
-            Assert.Contains("skin2/txtState = 0%", Last(output));
-            Assert.Contains("skin3/txtState = 使用中", Last(output));
-            Assert.Contains("skin0/txtState = 选择", Last(output));
+            string[] screens = Play("click btnSkin\nclick skin2\nclick skin3\n").Split("--- screen");
+            Assert.Contains("skin0/txtState = 使用中", screens[^2]);
+            Assert.Contains("skin2/txtState = 0%", screens[^1]);
+            Assert.Contains("skin3/txtState = 使用中", screens[^1]);
+            Assert.Contains("skin0/txtState = 选择", screens[^1]);
             Assert.Equal(3, (int)Saved["skinID"]);
             Assert.DoesNotContain("PanelSkin", Last(Play("click btnSkin\nclick btnBack\n")));
         }
@@ -116,9 +123,16 @@ namespace ixreVel.Tests
             Assert.Contains("PanelOpenJu/Panel/btnStart", Last(output));
             output = Play("click btnStart\nclick btnAD\nclick btnStart\nwait 10\n", old);
             Assert.Contains("myRank/txtMyPeopleCount = 10\n", Last(output));
-            output = Play("click btnStart\nclick btnAD\nclick btnAD\nclick btnStart\nwait 10\n", old);
-            bool crew = output.Contains("txtAdd = 开局增加6个人");
-            Assert.Contains("myRank/txtMyPeopleCount = " + (crew ? 16 : 15) + "\n", Last(output));
+            // The bonus is picked at random: play until both kinds (crew, speed) have been seen.
+            bool[] seen = new bool[2];
+            for (int i = 0; i < 20 && !(seen[0] && seen[1]); i++)
+            {
+                output = Play("click btnStart\nclick btnAD\nclick btnAD\nclick btnStart\nwait 10\n", old);
+                bool crew = output.Contains("txtAdd = 开局增加6个人");
+                seen[crew ? 0 : 1] = true;
+                Assert.Contains("myRank/txtMyPeopleCount = " + (crew ? 16 : 15) + "\n", Last(output));
+            }
+            Assert.True(seen[0] && seen[1]);
         }
 
         [Fact]
