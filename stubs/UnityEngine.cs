@@ -391,7 +391,6 @@ namespace UnityEngine.UI
 
     public class Image : Component
     {
-        public Sprite sprite;
         public Sprite overrideSprite;
         public Color color = new Color(1, 1, 1);
         public float fillAmount = 1;
