@@ -108,7 +108,7 @@ namespace ixreVel
                 Singleton<DataManager>.Instance.SaveByJson();
                 CaiDai.gameObject.SetActive(true);
                 ToolsManager.Instance.PlayAudio(8);
-                lygame.LyAnalytics.finishLevel(gameData.currentLV.ToString(), "");
+                lygame.LyAnalytics.finishLevel((gameData.currentLV - 1).ToString(), "");
             }
             else
             {

@@ -29,8 +29,12 @@ namespace ixreVel
             _GameData = Singleton<DataManager>.Instance.data;
             btnSure = m_myTran.Find("bg/btnSure").GetComponent<Button>();
             txtCoins = m_myTran.Find("bg/txtCoins").GetComponent<Text>();
-            // The text is computed once at init from PlayerLV at that moment. It is not refreshed
-            // on later shows.
+        }
+
+        protected override void _OnShow()
+        {
+            base._OnShow();
+            // The text is computed on each show from PlayerLV, the level that __BackHome pays.
             txtCoins.text = Singleton<NumberCol>.Instance.NumberFormat(Singleton<BinDataReader>.Instance.GetExpConfigData(_GameData.PlayerLV).CoinReward);
         }
 

@@ -33,7 +33,9 @@ namespace ixreVel
         public void HideThirdStep()
         {
             // The third step is faded out and its children are hidden, but the root object stays
-            // active. The child indices depend on the prefab's hierarchy order.
+            // active. The child indices depend on the prefab's hierarchy order. Game time, paused
+            // by __ThirdStep, resumes.
+            Time.timeScale = 1;
             m_thirdStep.GetComponent<Image>().color = new Color(0, 0, 0, 0);
             m_thirdStep.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
             m_thirdStep.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);

@@ -117,8 +117,11 @@ namespace ixreVel.Tests
             Data.coinsCount = "0";
             PanelLvUp panel = UIManager.Instance.ShowPanel<PanelLvUp>();
             Assert.Equal("2000", TextAt(panel, "bg/txtCoins"));
+            Data.PlayerLV = 3;
+            UIManager.Instance.ShowPanel<PanelLvUp>();
+            Assert.Equal("8000", TextAt(panel, "bg/txtCoins"));
             Run("click PanelLvUp/bg/btnSure\n");
-            Assert.Equal("2000", Data.coinsCount);
+            Assert.Equal("8000", Data.coinsCount);
             Assert.False(panel.m_myTran.gameObject);
         }
 
@@ -197,6 +200,7 @@ namespace ixreVel.Tests
             Assert.True(third.gameObject.activeSelf);
             Assert.Equal(0, Time.timeScale);
             panel.HideThirdStep();
+            Assert.Equal(1, Time.timeScale);
             Assert.Equal(0, third.GetComponent<Image>().color.a);
             Assert.False(third.GetChild(1).gameObject.activeSelf);
             UIManager.Instance.HidePanel<PanelNoviceGuide>();

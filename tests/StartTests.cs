@@ -157,7 +157,7 @@ namespace ixreVel.Tests
             Assert.Contains("rank2/txtGold = +100", screen);
             Assert.Contains("rank3/txtGold = +50", screen);
             Assert.Contains("txtADGoldCount = +600", screen);
-            Assert.Contains("[LyAnalytics] finishLevel 2", output);
+            Assert.Contains("[LyAnalytics] finishLevel 1", output);
             Assert.Equal(2, (int)Saved["currentLV"]);
         }
 
