@@ -223,7 +223,7 @@ namespace ixreVel
                     v3Wts = Camera.main.WorldToScreenPoint(MonoSingleton<GameCtrl>.Instance.AllPlayerList[i].transform.position + v3L);
                     // The tag only moves when the projection hits the tag's plane. Otherwise it
                     // keeps its last position.
-                    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Titles.GetChild(i).GetComponent<RectTransform>(), (Vector2)v3Wts, uiCamera, out followPos))
+                    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Titles.GetChild(i).GetComponent<RectTransform>(), v3Wts, uiCamera, out followPos))
                     {
                         Titles.GetChild(i).transform.position = followPos;
                     }
