@@ -214,11 +214,11 @@ namespace ixreVel
                     Debug.Log("加载广告成功");
                 }
             };
-            OnAdClosedCallback cloesdCallBack = delegate (bool isReward)
+            OnAdClosedCallback closedCallBack = delegate (bool isReward)
             {
             };
             // Uses the same "express" slot id that __CloseExpressAd closes and reloads.
-            LyAds.openExpressAd("express", percentWidth, percentHeight, percentLeft, percentTop, openCallBack, cloesdCallBack);
+            LyAds.openExpressAd("express", percentWidth, percentHeight, percentLeft, percentTop, openCallBack, closedCallBack);
         }
         /// <summary>
         /// 加载信息流广告
