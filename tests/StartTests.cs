@@ -8,7 +8,7 @@ using Xunit;
 namespace ixreVel.Tests
 {
     /// <summary>
-    /// Jobs from the start: the example runs a script of player commands on a fresh save folder.
+    /// Whole runs from the start: the example runs a script of player commands on a fresh save folder.
     /// </summary>
     public class StartTests : IDisposable
     {
